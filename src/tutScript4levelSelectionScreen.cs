@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Tutorial hints for level selection; the play hint starts hidden, and clicking a level hides the
+/// level hints and the arrows.
+/// </summary>
+public class tutScript4levelSelectionScreen : MonoBehaviour
+{
+    public Button playBtn;
+    public GameObject playBtnIndicationArrow;
+    public Text playBtnIndText;
+
+    public Button levelBtn;
+    public Button leftArrow;
+    public Button rightArrow;
+    public GameObject levelBtnIndicationArrow;
+    public Text levelIndicationText;
+
+    void Start()
+    {
+        ShowPlayActions(false);
+    }
+
+
+    void Update()
+    {
+
+    }
+
+    public void OnClickLevelSelection()
+    {
+        ShowLevelSelectionActions(false);
+    }
+
+    public void OnClickPlayBtn()
+    {
+    }
+
+    void ShowPlayActions(bool isShow)
+    {
+        playBtn.gameObject.SetActive(isShow);
+        playBtnIndicationArrow.SetActive(isShow);
+        playBtnIndText.gameObject.SetActive(isShow);
+    }
+
+    void ShowLevelSelectionActions(bool isShow)
+    {
+        levelBtn.gameObject.SetActive(isShow);
+        levelBtnIndicationArrow.SetActive(isShow);
+        levelIndicationText.gameObject.SetActive(isShow);
+        leftArrow.gameObject.SetActive(isShow);
+        rightArrow.gameObject.SetActive(isShow);
+    }
+
+}
