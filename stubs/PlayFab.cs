@@ -1,0 +1,130 @@
+// Stand-in for PlayFab's client API (PlayFab, PlayFab.ClientModels), the game's server and sign-in:
+// not the service, a plain stand-in answering at once from an in-memory store of accounts, each
+// with its user data, virtual currencies, statistics and display name. Each call is logged.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PlayFab.ClientModels;
+using UnityEngine;
+
+namespace PlayFab
+{
+    public enum PlayFabErrorCode { Success, InvalidParams, AccountNotFound, NotAuthenticated }
+
+    public class PlayFabError
+    {
+        public PlayFabErrorCode Error;
+        public string ErrorMessage;
+        public Dictionary<string, List<string>> ErrorDetails;
+        public override string ToString() { return Error + ": " + ErrorMessage; }
+    }
+
+    public static class PlayFabSettings
+    {
+        /// <summary>The game's title; sign-in fails while it is not set.</summary>
+        public static string TitleId;
+    }
+
+    public static class PlayFabClientAPI
+    {
+        class Account
+        {
+            public string PlayFabId, DisplayName;
+            public readonly Dictionary<string, string> Data = new Dictionary<string, string>();
+            public readonly Dictionary<string, int> Currency = new Dictionary<string, int>();
+            public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
+        }
+        static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        static Account current;
+
+        public static bool IsClientLoggedIn() { return current != null; }
+        public static void ForgetAllCredentials() { current = null; }
+
+        static bool Check(string call, Action<PlayFabError> errorCallback)
+        {
+            Debug.Log("PlayFab: " + call);
+            if (current != null) return true;
+            errorCallback?.Invoke(new PlayFabError { Error = PlayFabErrorCode.NotAuthenticated, ErrorMessage = "Must be logged in to call this method" });
+            return false;
+        }
+
+        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            Debug.Log("PlayFab: LoginWithCustomID " + request.CustomId);
+            PlayFabError error = null;
+            if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
+                error = new PlayFabError { Error = PlayFabErrorCode.InvalidParams, ErrorMessage = "PlayFabSettings.TitleId is not set" };
+            else if (!accounts.ContainsKey(request.CustomId) && !request.CreateAccount)
+                error = new PlayFabError { Error = PlayFabErrorCode.AccountNotFound, ErrorMessage = "User not found" };
+            if (error != null) { errorCallback?.Invoke(error); return; }
+
+            bool created = !accounts.TryGetValue(request.CustomId, out current);
+            if (created)
+            {
+                current = new Account { PlayFabId = (0x5A0000 + accounts.Count).ToString("X8") };
+                accounts[request.CustomId] = current;
+            }
+            resultCallback?.Invoke(new LoginResult { PlayFabId = current.PlayFabId, NewlyCreated = created });
+        }
+
+        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!Check("UpdateUserData " + string.Join(",", request.Data.Keys), errorCallback)) return;
+            foreach (var pair in request.Data)
+                if (pair.Value == null) current.Data.Remove(pair.Key);
+                else current.Data[pair.Key] = pair.Value;
+            resultCallback?.Invoke(new UpdateUserDataResult());
+        }
+
+        public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!Check("GetUserData", errorCallback)) return;
+            Account account = accounts.Values.FirstOrDefault(a => a.PlayFabId == (request.PlayFabId ?? current.PlayFabId));
+            var data = new Dictionary<string, UserDataRecord>();
+            if (account != null)
+                foreach (var pair in account.Data.Where(p => request.Keys == null || request.Keys.Contains(p.Key)))
+                    data[pair.Key] = new UserDataRecord { Value = pair.Value };
+            resultCallback?.Invoke(new GetUserDataResult { Data = data });
+        }
+
+        public static void AddUserVirtualCurrency(AddUserVirtualCurrencyRequest request, Action<ModifyUserVirtualCurrencyResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!Check("AddUserVirtualCurrency " + request.VirtualCurrency + " " + request.Amount, errorCallback)) return;
+            current.Currency.TryGetValue(request.VirtualCurrency, out int balance);
+            current.Currency[request.VirtualCurrency] = balance + request.Amount;
+            resultCallback?.Invoke(new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = balance + request.Amount, BalanceChange = request.Amount });
+        }
+
+        public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!Check("UpdatePlayerStatistics " + string.Join(",", request.Statistics.Select(s => s.StatisticName + "=" + s.Value)), errorCallback)) return;
+            foreach (StatisticUpdate s in request.Statistics) current.Statistics[s.StatisticName] = s.Value;
+            resultCallback?.Invoke(new UpdatePlayerStatisticsResult());
+        }
+
+        public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            if (!Check("UpdateUserTitleDisplayName " + request.DisplayName, errorCallback)) return;
+            current.DisplayName = request.DisplayName;
+            resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
+        }
+    }
+}
+
+namespace PlayFab.ClientModels
+{
+    public class LoginWithCustomIDRequest { public bool CreateAccount; public string CustomId; }
+    public class LoginResult { public string PlayFabId; public bool NewlyCreated; }
+    public class UpdateUserDataRequest { public Dictionary<string, string> Data; }
+    public class UpdateUserDataResult { }
+    public class GetUserDataRequest { public string PlayFabId; public List<string> Keys; }
+    public class UserDataRecord { public string Value; }
+    public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data; }
+    public class AddUserVirtualCurrencyRequest { public string VirtualCurrency; public int Amount; }
+    public class ModifyUserVirtualCurrencyResult { public string VirtualCurrency; public int Balance, BalanceChange; }
+    public class StatisticUpdate { public string StatisticName; public int Value; }
+    public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
+    public class UpdatePlayerStatisticsResult { }
+    public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
+    public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
+}
