@@ -163,7 +163,12 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name; }
+    using System.Linq;
+    public struct Scene
+    {
+        public string name;
+        public GameObject[] GetRootGameObjects() { return Engine.SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
+    }
     public static class SceneManager
     {
         /// <summary>Takes effect at the next frame.</summary>

@@ -97,6 +97,7 @@ namespace UnityEngine
         {
             return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         }
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
