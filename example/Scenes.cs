@@ -151,7 +151,7 @@ public static class Scenes
         Add<Camera>("Main Camera").tag = "MainCamera";
         Add<MasterDataSaver>("MasterDataSaver");
         Add<masterSdkClass>("MasterSdk");
-        Add<simulatorScript>("Simulator");
+        Add<simulatorScript>("Simulator").gameObject.AddComponent<SaveSimulatorData>();
     }
 
     static void Lobby()

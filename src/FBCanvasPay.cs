@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Facebook.MiniJSON;
+using Facebook.Unity;
 using UnityEngine;
 
 public class FBCanvasPay : MonoBehaviour
@@ -41,6 +42,7 @@ public class FBCanvasPay : MonoBehaviour
     {
         string productUrl = String.Format(PaymentObjectURL,
           PaymentObjects[cPackage]);
+        FB.Canvas.Pay(productUrl);
     }
 
     static bool VerifyPayment(string paymentID)

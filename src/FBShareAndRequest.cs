@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System;
 using Facebook.MiniJSON;
+using Facebook.Unity;
 using UnityEngine;
 
 /// <summary>
@@ -12,7 +14,7 @@ public class FBShareAndRequest : MonoBehaviour
 
     public static void InviteFriends()
     {
-
+        FB.AppRequest("Bingo Dauber is Awesome! Check it out.", null, string.Empty, "Play Bingo Dauber with me!");
     }
 
     public static void RequestChallenge()
@@ -22,10 +24,12 @@ public class FBShareAndRequest : MonoBehaviour
 
         string challengeTitle = "Play Bingo Dauber with me!";
         string challengeMessage = "Bingo Dauber is Awesome! Check it out.";
+        FB.AppRequest(challengeMessage, exludedIds, myText, challengeTitle);
     }
 
     public static void ShareInTimeLine()
     {
         string url = ServerURL + "sharing/share.php";
+        FB.ShareLink(new Uri(url));
     }
 }

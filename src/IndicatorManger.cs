@@ -10,7 +10,7 @@ public class IndicatorManger : MonoBehaviour
 
     void OnEnable()
     {
-        
+        IndicatorSeq();
     }
 
 

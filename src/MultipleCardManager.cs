@@ -17,6 +17,7 @@ public class MultipleCardManager : MonoBehaviour {
     void Start() {
         print("Woohoo");
         print("nCardSelected");
+        StartCoroutine(loadCard());
     }
 
     System.Collections.IEnumerator loadCard() {

@@ -12,6 +12,7 @@ public class PowerUpBar : MonoBehaviour
 
     void Start()
     {
+        powerUpBar = transform;
         if (powerUpBar == null)
         {
             return;

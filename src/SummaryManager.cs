@@ -256,7 +256,13 @@ public class SummaryManager : MonoBehaviour {
 	}
 
 	public static void OpeningTreasureByGems(){
-		Debug.Log ("Not implemented yet");
+		// One gem a chest, as ChestOpenByGemsBtn checks; every chest opens, about 1.5 rewards each.
+		nTreasureOpening = nTreasureChest;
+		nTreasureChest = 0;
+		for (int i=0; i<Mathf.RoundToInt(nTreasureOpening*1.51f); i++) {
+				GetATreasure ();
+		}
+		MasterDataSaver.nGems -= nTreasureOpening;
 	}
 	public static void SkipOpeningTreasure ()
 	{

@@ -6,33 +6,24 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public interface IResult { string Error { get; } bool Cancelled { get; } }
-    public interface IPayResult : IResult { }
-    class Result : IPayResult
-    {
-        public string Error { get; set; }
-        public bool Cancelled { get; set; }
-    }
-    public delegate void FacebookDelegate<T>(T result) where T : IResult;
-
     public static class FB
     {
-        public static void ShareLink(Uri contentURL, string contentTitle = "", string contentDescription = "")
+        public static void ShareLink(Uri contentURL)
         {
-            Debug.Log("Facebook share: " + contentURL + " " + contentTitle + " " + contentDescription);
+            Debug.Log("Facebook share: " + contentURL);
         }
 
-        public static void AppRequest(string message, IEnumerable<string> excludeIds = null, string data = "", string title = "")
+        public static void AppRequest(string message, IEnumerable<string> excludeIds, string data, string title)
         {
             Debug.Log("Facebook app request: " + title + ": " + message + (string.IsNullOrEmpty(data) ? "" : " (" + data + ")"));
         }
 
         public static class Canvas
         {
-            public static void Pay(string product, string action = "purchaseitem", FacebookDelegate<IPayResult> callback = null)
+            /// <summary>The payment page is shown; the stand-in always answers unpaid.</summary>
+            public static void Pay(string product)
             {
                 Debug.Log("Facebook pay: " + product + " not paid");
-                callback?.Invoke(new Result { Error = "not paid", Cancelled = true });
             }
         }
     }
