@@ -21,7 +21,7 @@ namespace PlayFab
 
     public static class PlayFabSettings
     {
-        /// <summary>The game's title; sign-in fails while it is not set.</summary>
+        /// <summary>The game's title, whose players the accounts are; sign-in fails while it is not set.</summary>
         public static string TitleId;
     }
 
@@ -54,15 +54,16 @@ namespace PlayFab
             PlayFabError error = null;
             if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
                 error = new PlayFabError { Error = PlayFabErrorCode.InvalidParams, ErrorMessage = "PlayFabSettings.TitleId is not set" };
-            else if (!accounts.ContainsKey(request.CustomId) && !request.CreateAccount)
+            string key = PlayFabSettings.TitleId + "/" + request.CustomId;
+            if (error == null && !accounts.ContainsKey(key) && !request.CreateAccount)
                 error = new PlayFabError { Error = PlayFabErrorCode.AccountNotFound, ErrorMessage = "User not found" };
             if (error != null) { errorCallback?.Invoke(error); return; }
 
-            bool created = !accounts.TryGetValue(request.CustomId, out current);
+            bool created = !accounts.TryGetValue(key, out current);
             if (created)
             {
                 current = new Account { PlayFabId = (0x5A0000 + accounts.Count).ToString("X8") };
-                accounts[request.CustomId] = current;
+                accounts[key] = current;
             }
             resultCallback?.Invoke(new LoginResult { PlayFabId = current.PlayFabId, NewlyCreated = created });
         }

@@ -29,6 +29,7 @@ public static class Game
         Log.Clear();
         UnityEngine.Random.InitState(seed);
         PlayFabClientAPI.ForgetAllCredentials();
+        PlayFabSettings.TitleId = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
         MasterDataSaver.resetAllDataToDefaultValue();
         simulatorScript.isSimulating = false;
         CallListGenerator.isCallListMade = false;

@@ -64,3 +64,33 @@ public class RuleTests
             Assert.True(LevelProgressController.CalculateXpsForNextLevel(level + 1) > LevelProgressController.CalculateXpsForNextLevel(level));
     }
 }
+
+public class RoundRuleTests
+{
+    [Fact]
+    public void OnlyBallsAlreadyDrawnCountAsCalled()
+    {
+        BallMovementManager.callListInBallMove = new System.Collections.Generic.List<int> { 5, 6, 7 };
+        BallMovementManager.ballCalledIndex = 2;
+        Assert.True(BallMovementManager.CheckIfBallCalled(6));
+        Assert.False(BallMovementManager.CheckIfBallCalled(7));
+    }
+
+    [Fact]
+    public void BonusAndDaubPoolsNeverReuseACellAndFlagAFullCard()
+    {
+        Game.Round(1);
+        GamePlay card = Game.Find<GamePlay>("Card0");
+        CardPowerupManager pools = card.cardPowerupManagerInst;
+        for (int i = 0; i < 12; i++) pools.SetAPowerup(PowerUp.CoinBoost);
+        Assert.Equal(24, Enumerable.Range(0, 25).Count(c => pools.GetPowerupAtPosition(c / 5, c % 5) != PowerUp.None));
+        Assert.Equal(1, GamePowerupManager.isBonusComplete[0]);
+        Assert.Equal(0, GamePowerupManager.isDaubComplete[0]);
+        for (int i = 0; i < 24; i++) pools.SetAPowerup(PowerUp.SingleDaub);
+        Assert.Equal(24, SummaryManager.nDaubs);
+        Assert.Equal(1, GamePowerupManager.isDaubComplete[0]);
+        Assert.True(card.resultIns.CheckIfBingo());
+        pools.SetAPowerup(PowerUp.SingleDaub);
+        Assert.Equal(24, SummaryManager.nDaubs);
+    }
+}
