@@ -62,7 +62,8 @@ public static class Host
         Button button = go == null ? null : go.GetComponent<Button>();
         if (button != null && button.isActiveAndEnabled)
         {
-            button.onClick.Invoke();
+            try { button.onClick.Invoke(); }
+            catch (Exception e) { Engine.Report(e); }
             Engine.Frame(FrameTime);
             return string.Empty;
         }
@@ -80,7 +81,8 @@ public static class Host
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;
             object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
-            m.Invoke(m.IsStatic ? null : c, args);
+            try { m.Invoke(m.IsStatic ? null : c, args); }
+            catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
             Engine.Frame(FrameTime);
             return string.Empty;
         }

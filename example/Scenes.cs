@@ -140,6 +140,8 @@ public static class Scenes
             panel.sprite = Sprite(name);
             typeof(InAppPurchaseManager).GetField(name).SetValue(shop, panel.gameObject);
         }
+        foreach (string name in new[] { "bingoBtnPanel", "coinBtnPanel", "gemBtnPanel", "powerBtnPanel", "keyBtnPanel" })
+            typeof(InAppPurchaseManager).GetField(name).SetValue(shop, Add<Image>(name, shop.transform).gameObject);
         Fill(shop, "powerupInfoPopUp", "donthavePanel", "successfullBuy_panel");
         foreach (GameObject panel in new[] { shop.donthavePanel, shop.successfullBuy_panel })
             panel.AddComponent<popUpManagement>().popUpPanel = panel;

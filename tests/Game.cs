@@ -35,6 +35,8 @@ public static class Game
         CallListGenerator.isCallListMade = false;
         AutoDaubManager.toAutoDaub = 0;
         AutoDaubManager.isBingoFinderActive = false;
+        // Statics a new run of the game starts without.
+        typeof(GamePowerupManager).GetField("powerupActSeq", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "0");
         GameState.currentCity = "San Francisco";
         GameState.currentCityIndex = 0;
     }
@@ -56,9 +58,10 @@ public static class Game
     }
 
     /// <summary>From the Lobby through level and card selection into a round of n cards.</summary>
-    public static void Round(int cards, int seed = 1)
+    public static void Round(int cards, int seed = 1, System.Action setUp = null)
     {
         Start(seed);
+        setUp?.Invoke();
         Send("Lobby", "LoadScene", "levelSelectionScene");
         Host.Wait(0.2f);
         Send("Rooms", "PlayBtnFunctionality");

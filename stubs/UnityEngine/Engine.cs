@@ -176,7 +176,8 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
-        static void Report(Exception e)
+        /// <summary>Logs an exception thrown by a script, as Unity does, and keeps it in Errors.</summary>
+        public static void Report(Exception e)
         {
             Errors.Add(e);
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
