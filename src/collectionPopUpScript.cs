@@ -48,6 +48,11 @@ public class collectionPopUpScript : MonoBehaviour
         return true;
     }
 
+    void OnEnable()
+    {
+        LoadCollectionItems();
+    }
+
     public void LoadCollectionItems()
     {
         List<int> items = GetItems(currentCityName);
