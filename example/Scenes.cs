@@ -211,6 +211,7 @@ public static class Scenes
         rooms.roomPrefab = Engine.Asset(room);
         rooms.roomParent = rooms.transform;
         Fill(Add<TournamentSelection>("Tournament", canvas), "tournamentPanel", "leaderboard");
+        Fill(Add<ProfileUI>("Profile", canvas));
         Fill(Add<tutScript4levelSelectionScreen>("LevelTutorial", canvas));
         Fill(Add<LevelSelectionAnimation>("PlayAnimation", canvas));
     }

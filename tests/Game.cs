@@ -37,6 +37,8 @@ public static class Game
         AutoDaubManager.isBingoFinderActive = false;
         // Statics a new run of the game starts without.
         typeof(GamePowerupManager).GetField("powerupActSeq", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "0");
+        typeof(TournamentCardSelection).GetField("isOpenedBefore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        TournamentSelection.isTournament = false;
         GameState.currentCity = "San Francisco";
         GameState.currentCityIndex = 0;
     }
