@@ -119,7 +119,7 @@ public static class Scenes
     static GameObject Shop(Transform canvas)
     {
         InAppPurchaseManager shop = Add<InAppPurchaseManager>("Shop", canvas);
-        shop.gameObject.AddComponent<popUpManagement>().popUpPanel = shop.gameObject;
+        PopUp(shop.gameObject);
         shop.purchaser = shop.gameObject.AddComponent<Purchaser>();
         shop.purchaser.iapManager = shop;
         shop.productArray = Products();
@@ -144,8 +144,16 @@ public static class Scenes
             typeof(InAppPurchaseManager).GetField(name).SetValue(shop, Add<Image>(name, shop.transform).gameObject);
         Fill(shop, "powerupInfoPopUp", "donthavePanel", "successfullBuy_panel");
         foreach (GameObject panel in new[] { shop.donthavePanel, shop.successfullBuy_panel })
-            panel.AddComponent<popUpManagement>().popUpPanel = panel;
+            PopUp(panel);
         return shop.gameObject;
+    }
+
+    // A pop-up that shows and hides itself, with its sounds.
+    static void PopUp(GameObject panel)
+    {
+        popUpManagement popUp = panel.AddComponent<popUpManagement>();
+        popUp.popUpPanel = panel;
+        Fill(popUp);
     }
 
     static void Splash()

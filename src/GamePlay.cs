@@ -275,6 +275,7 @@ public class GamePlay : MonoBehaviour {
                     break;
             }
             spawnParticleEffectAndPlayRelatedSound(posOfButtonClicked);
+            spawnTextEffect(posOfButtonClicked);
             // An automatic bingo check runs only in simulation or when the bingo finder is active.
             // Otherwise the player has to claim with checkBingo.
             if ((simulatorScript.isSimulating || AutoDaubManager.isBingoFinderActive) && !cardPowerupManagerInst.isCardBingoed && resultIns.CheckIfBingo()) {

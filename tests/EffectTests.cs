@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EffectTests
+{
+    static Button CalledCell(GamePlay card)
+    {
+        return card.generatedBtns.Cast<Button>().First(b => b.GetComponentInChildren<Text>().text != string.Empty
+            && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text)));
+    }
+
+    [Fact]
+    public void ButtonsAnimateOneByOneEndInPlaceAndEnableTheNextGroup()
+    {
+        Game.Start();
+        AnimationManager second = Game.Find<AnimationManager>("ButtonsAnimation2");
+        Transform[] first = Game.Find<AnimationManager>("ButtonsAnimation").objectsToAnimate.Select(a => a.objectToAnim).ToArray();
+        Assert.False(second.enabled);
+        Host.Wait(3.5f);
+        Assert.True(second.enabled);
+        Assert.All(first, t => Assert.Equal(Vector3.one, new Vector3(t.localScale.x, t.localScale.y, 1)));
+        Assert.All(first, t => Assert.Equal(Vector3.zero, t.localPosition));
+        Transform moved = second.objectsToAnimate.First(a => a.StateName == ButtonAnimation.states.Move).objectToAnim;
+        Host.Wait(0.4f);
+        Assert.Equal(Vector3.zero, moved.localPosition);
+        Game.NoErrors();
+    }
+
+    [Fact]
+    public void ADaubsLoopingEffectStopsAndGoesAndItsScoreRisesAndGoes()
+    {
+        Game.Round(1);
+        Host.Wait(9);
+        CalledCell(Game.Find<GamePlay>("Card0")).onClick.Invoke();
+        Host.Wait(0.1f);
+        Transform effect = Game.Find("EffectParent").transform.Cast<Transform>().Single(t => t.name == "ProperDaubEffect(Clone)");
+        Assert.NotNull(effect.GetComponent<CFX_AutoStopLoopedEffect>());
+        Text score = Game.Find<Text>("ScoreLabel(Clone)");
+        Assert.InRange(int.Parse(score.text), 1, 8);
+        float y = score.transform.position.y;
+        Host.Wait(1);
+        Assert.True(score.transform.position.y > y);
+        Assert.True(effect.GetComponent<ParticleSystem>().IsAlive());
+        Host.Wait(2.5f);
+        Assert.True(score == null);
+        Assert.True(effect == null);
+        Game.NoErrors();
+    }
+
+    [Fact]
+    public void TheCollectionItemFliesToItsTargetAndGoes()
+    {
+        Game.Start();
+        Game.Send("Lobby", "LoadScene", "summeryScene");
+        GameObject from = Game.Find("chestImg"), to = Game.Find("keyPanel");
+        from.transform.position = new Vector3(-300, 0, 0);
+        to.transform.position = new Vector3(300, 200, 0);
+        CollectionEffect.instance.MovementEffect(from, to);
+        Transform copy = Game.Find("NewGo").transform;
+        Assert.Equal("Canvas", copy.parent.name);
+        Host.Wait(1.3f);
+        Assert.True(Vector3.Distance(copy.position, to.transform.position) < 1);
+        Assert.True(copy.GetComponent<Image>().color.a < 1);
+        Host.Wait(0.6f);
+        Assert.True(copy == null);
+    }
+
+    [Fact]
+    public void APopUpShowsWithItsSoundAndHidesHalfASecondLater()
+    {
+        Game.Start();
+        Game.Send("Shop", "loadkeyInfo");
+        Game.Log.Clear();
+        popUpManagement popUp = Game.Find<popUpManagement>("donthavePanel");
+        popUp.showThePanel();
+        Assert.True(popUp.gameObject.activeSelf);
+        popUp.hideThePanel();
+        Host.Wait(0.4f);
+        Assert.True(popUp.gameObject.activeSelf);
+        Host.Wait(0.2f);
+        Assert.False(popUp.gameObject.activeSelf);
+        Assert.Equal(2, Game.Log.Count(l => l.StartsWith("Sound: ")));
+    }
+
+    [Fact]
+    public void TheIndicatorCardPreviewsAndPowerUpBarFlashRun()
+    {
+        Game.Round(1);
+        Transform indicator = Game.Find("PowerUpIndicator").transform;
+        float furthest = 0;
+        for (int frame = 0; frame < 50; frame++) { Host.Wait(Host.FrameTime); furthest = System.Math.Max(furthest, indicator.localPosition.x); }
+        Assert.InRange(furthest, 58, 60);
+        Game.Send("PowerUpBar", "CheckImgePlaced");
+        Assert.True(Game.Find("whiteImage").activeSelf);
+        Host.Wait(2.6f);
+        Assert.False(Game.Find("whiteImage").activeSelf);
+        Assert.InRange(indicator.localPosition.x, 0, 60);
+        Game.Send("GameController", "LoadScene", "cardSelection");
+        Host.Wait(0.5f);
+        Assert.Equal(2, Game.Find("cardPanel").transform.childCount);
+        Game.NoErrors();
+    }
+}
