@@ -35,7 +35,9 @@ public static class Host
                 case "tap": return Tap(string.Join(" ", words.Skip(1)));
                 case "send": return Send(words[1], words[2], words.Length > 3 ? words[3] : null);
                 case "load": SceneManager.LoadScene(words[1]); Engine.Frame(FrameTime); return string.Empty;
-                case "screen": return Screen(words.Length > 1 ? Find(words[1]) : null);
+                case "screen":
+                    GameObject under = words.Length > 1 ? Find(words[1]) : null;
+                    return words.Length > 1 && under == null ? "no object " + words[1] + "\n" : Screen(under);
                 default: return "unknown command: " + words[0] + "\n";
             }
         }

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace PlayFab
 {
-    public enum PlayFabErrorCode { Success, InvalidParams, AccountNotFound, NotAuthenticated }
+    public enum PlayFabErrorCode { InvalidParams, AccountNotFound, NotAuthenticated }
 
     public class PlayFabError
     {
@@ -93,7 +93,7 @@ namespace PlayFab
             if (!Check("AddUserVirtualCurrency " + request.VirtualCurrency + " " + request.Amount, errorCallback)) return;
             current.Currency.TryGetValue(request.VirtualCurrency, out int balance);
             current.Currency[request.VirtualCurrency] = balance + request.Amount;
-            resultCallback?.Invoke(new ModifyUserVirtualCurrencyResult { VirtualCurrency = request.VirtualCurrency, Balance = balance + request.Amount, BalanceChange = request.Amount });
+            resultCallback?.Invoke(new ModifyUserVirtualCurrencyResult());
         }
 
         public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -107,7 +107,7 @@ namespace PlayFab
         {
             if (!Check("UpdateUserTitleDisplayName " + request.DisplayName, errorCallback)) return;
             current.DisplayName = request.DisplayName;
-            resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
+            resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult());
         }
     }
 }
@@ -122,10 +122,10 @@ namespace PlayFab.ClientModels
     public class UserDataRecord { public string Value; }
     public class GetUserDataResult { public Dictionary<string, UserDataRecord> Data; }
     public class AddUserVirtualCurrencyRequest { public string VirtualCurrency; public int Amount; }
-    public class ModifyUserVirtualCurrencyResult { public string VirtualCurrency; public int Balance, BalanceChange; }
+    public class ModifyUserVirtualCurrencyResult { }
     public class StatisticUpdate { public string StatisticName; public int Value; }
     public class UpdatePlayerStatisticsRequest { public List<StatisticUpdate> Statistics; }
     public class UpdatePlayerStatisticsResult { }
     public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
-    public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
+    public class UpdateUserTitleDisplayNameResult { }
 }

@@ -5,12 +5,6 @@ using Xunit;
 
 public class EffectTests
 {
-    static Button CalledCell(GamePlay card)
-    {
-        return card.generatedBtns.Cast<Button>().First(b => b.GetComponentInChildren<Text>().text != string.Empty
-            && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text)));
-    }
-
     [Fact]
     public void ButtonsAnimateOneByOneEndInPlaceAndEnableTheNextGroup()
     {
@@ -33,7 +27,7 @@ public class EffectTests
     {
         Game.Round(1);
         Host.Wait(9);
-        CalledCell(Game.Find<GamePlay>("Card0")).onClick.Invoke();
+        Game.Cells(Game.Find<GamePlay>("Card0")).First().onClick.Invoke();
         Host.Wait(0.1f);
         Transform effect = Game.Find("EffectParent").transform.Cast<Transform>().Single(t => t.name == "ProperDaubEffect(Clone)");
         Assert.NotNull(effect.GetComponent<CFX_AutoStopLoopedEffect>());

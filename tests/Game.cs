@@ -89,5 +89,12 @@ public static class Game
 
     public static T Find<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 
+    /// <summary>The card's numbered cells whose number has been called, or not.</summary>
+    public static IEnumerable<UnityEngine.UI.Button> Cells(GamePlay card, bool called = true)
+    {
+        return card.generatedBtns.Cast<UnityEngine.UI.Button>().Where(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text != string.Empty
+            && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<UnityEngine.UI.Text>().text)) == called);
+    }
+
     public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }

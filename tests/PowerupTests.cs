@@ -22,9 +22,7 @@ public class PowerupTests
         Game.Round(2, 1, () => Stock(0, 5, 0, 0, 0));
         Assert.Equal(Bar.doubleBoostIcon, Bar.powerupImage.sprite);
         Host.Wait(30);
-        var called = new[] { 1, 2 }.SelectMany(i => Game.Find<GamePlay>("Card" + i).generatedBtns.Cast<Button>())
-            .Where(b => b.GetComponentInChildren<Text>().text != string.Empty && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text)))
-            .Take(4).ToList();
+        var called = new[] { 1, 2 }.SelectMany(i => Game.Cells(Game.Find<GamePlay>("Card" + i))).Take(4).ToList();
         foreach (Button cell in called.Take(3)) cell.onClick.Invoke();
         Assert.False(Bar.BarPowerupCunsumtionBtn.gameObject.activeSelf);
         called[3].onClick.Invoke();

@@ -7,11 +7,7 @@ public class RoundTests
 {
     static GamePlay Card(int i) { return Game.Find("Card" + i)?.GetComponent<GamePlay>(); }
 
-    static Button Cell(GamePlay card, bool called)
-    {
-        return card.generatedBtns.Cast<Button>().First(b => b.GetComponentInChildren<Text>().text != string.Empty
-            && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text)) == called);
-    }
+    static Button Cell(GamePlay card, bool called) { return Game.Cells(card, called).First(); }
 
     static Position At(Button cell) { return new Position { x = cell.name[0] - '0', y = cell.name[2] - '0' }; }
 
@@ -168,9 +164,7 @@ public class RoundTests
         Host.Wait(9);
         foreach (int i in new[] { 1, 2 })
         {
-            bool[] daubed = Card(i).generatedBtns.Cast<Button>().Where(b => b.GetComponentInChildren<Text>().text != string.Empty
-                && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text)))
-                .Select(b => Card(i).resultIns.getValueFromResult(At(b).x, At(b).y)).ToArray();
+            bool[] daubed = Game.Cells(Card(i)).Select(b => Card(i).resultIns.getValueFromResult(At(b).x, At(b).y)).ToArray();
             Assert.All(daubed, d => Assert.Equal(i == 2, d));
         }
 

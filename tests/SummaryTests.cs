@@ -10,8 +10,7 @@ public class SummaryTests
     {
         Game.Round(1, 1, setUp);
         Host.Wait(15);
-        foreach (Button cell in Game.Find<GamePlay>("Card0").generatedBtns.Cast<Button>()
-            .Where(b => b.GetComponentInChildren<Text>().text != string.Empty && BallMovementManager.CheckIfBallCalled(int.Parse(b.GetComponentInChildren<Text>().text))).Take(2).ToList())
+        foreach (Button cell in Game.Cells(Game.Find<GamePlay>("Card0")).Take(2).ToList())
             cell.onClick.Invoke();
         Game.Send("GameManager", "SkipExtraBall");
         Host.Wait(2.1f);
