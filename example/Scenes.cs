@@ -273,6 +273,7 @@ public static class Scenes
         GameObject coinEffect = Particle("CoinBoostEffect", false);
         foreach (Type t in new[] { typeof(CFX_ShurikenThreadFix), typeof(CFX_Demo_Translate), typeof(Renderer), typeof(SetRendererLayer) })
             coinEffect.AddComponent(t);
+        coinEffect.GetComponent<SetRendererLayer>().layerName = "Effects";
         var cards = new List<GameObject>();
         for (int i = 0; i < 5; i++)
         {

@@ -27,8 +27,16 @@ public class EffectTests
     {
         Game.Round(1);
         Host.Wait(9);
-        Game.Cells(Game.Find<GamePlay>("Card0")).First().onClick.Invoke();
+        GamePlay card = Game.Find<GamePlay>("Card0");
+        Button[] cells = Game.Cells(card).Take(2).ToArray();
+        cells[0].onClick.Invoke();
+        card.cardPowerupManagerInst.SetBonusAtPosition(PowerUp.CoinBoost, new Position { x = cells[1].name[0] - '0', y = cells[1].name[2] - '0' });
+        cells[1].onClick.Invoke();
         Host.Wait(0.1f);
+        Transform coins = Game.Find("CoinBoostEffect(Clone)").transform;
+        Assert.Equal("Effects", coins.GetComponent<Renderer>().sortingLayerName);
+        Assert.True(coins.GetComponent<ParticleSystem>().enableEmission);
+        Vector3 start = coins.position;
         Transform effect = Game.Find("EffectParent").transform.Cast<Transform>().Single(t => t.name == "ProperDaubEffect(Clone)");
         Assert.NotNull(effect.GetComponent<CFX_AutoStopLoopedEffect>());
         Text score = Game.Find<Text>("ScoreLabel(Clone)");
@@ -36,6 +44,7 @@ public class EffectTests
         float y = score.transform.position.y;
         Host.Wait(1);
         Assert.True(score.transform.position.y > y);
+        Assert.Equal(30, Vector3.Distance(start, coins.position), 0);
         Assert.True(effect.GetComponent<ParticleSystem>().IsAlive());
         Host.Wait(2.5f);
         Assert.True(score == null);
@@ -59,6 +68,22 @@ public class EffectTests
         Assert.True(copy.GetComponent<Image>().color.a < 1);
         Host.Wait(0.6f);
         Assert.True(copy == null);
+    }
+
+    [Fact]
+    public void TheRewardsPopInOneASecondWithTheirSound()
+    {
+        Game.Start();
+        Game.Send("Lobby", "LoadScene", "summeryScene");
+        Game.Log.Clear();
+        Transform[] rewards = Game.Find("Rewards").transform.Cast<Transform>().ToArray();
+        Host.Wait(1.1f);
+        Assert.Equal(1, Game.Log.Count(l => l == "Sound: clip"));
+        Assert.True(rewards[0].localScale.x > 1.8f);
+        Assert.Equal(Vector3.one, rewards[1].localScale);
+        Host.Wait(1);
+        Assert.Equal(Vector3.one, new Vector3(rewards[0].localScale.x, rewards[0].localScale.y, 1));
+        Assert.Equal(2, Game.Log.Count(l => l == "Sound: clip"));
     }
 
     [Fact]
