@@ -95,11 +95,10 @@ public static class Scenes
         return canvas.transform;
     }
 
-    static GameObject Particle(string name, bool loop, float duration = 1f)
+    static GameObject Particle(string name, bool loop)
     {
         ParticleSystem p = Add<ParticleSystem>(name);
         p.loop = loop;
-        p.duration = duration;
         return Engine.Asset(p.gameObject);
     }
 
@@ -238,7 +237,7 @@ public static class Scenes
     {
         Transform canvas = Canvas();
         Go("EffectParent");
-        Add<ParticleSystem>("Effect").loop = false;
+        Add<ParticleSystem>("Effect");
         CFX_Demo_New demo = Add<CFX_Demo_New>("CFX_Demo");
         GameObject shop = Shop(canvas);
 

@@ -73,6 +73,7 @@ namespace UnityEngine
 
         internal static void Add(GameObject go) { if (!go.isAsset) objects.Add(go); }
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToList(); }
+        internal static IEnumerable<GameObject> Roots() { return SceneObjects().Where(g => g.transform.parent == null); }
 
         public static void LoadScene(string sceneName)
         {
@@ -89,7 +90,7 @@ namespace UnityEngine
             building = true;
             try { scenes[sceneName](); }
             finally { building = false; }
-            foreach (GameObject root in SceneObjects().Where(g => g.transform.parent == null)) Awaken(root);
+            foreach (GameObject root in Roots()) Awaken(root);
             foreach (MonoBehaviour m in Behaviours()) Call(m, "OnLevelWasLoaded", 0);
         }
 

@@ -167,7 +167,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public GameObject[] GetRootGameObjects() { return Engine.SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
+        public GameObject[] GetRootGameObjects() { return Engine.Roots().ToArray(); }
     }
     public static class SceneManager
     {

@@ -119,7 +119,7 @@ namespace UnityEngine
             if (name.Contains("/"))
             {
                 string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.SceneObjects().Where(g => g.transform.parent == null && g.name == parts[0]))
+                foreach (GameObject root in Engine.Roots().Where(g => g.name == parts[0]))
                 {
                     Transform t = root.transform.Find(parts[1]);
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
