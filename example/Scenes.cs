@@ -99,6 +99,7 @@ public static class Scenes
     {
         ParticleSystem p = Add<ParticleSystem>(name);
         p.loop = loop;
+        if (!loop) p.gameObject.AddComponent<CFX_AutoDestructShuriken>();
         return Engine.Asset(p.gameObject);
     }
 
@@ -155,6 +156,17 @@ public static class Scenes
         Fill(popUp);
     }
 
+    // The story pop-up, hidden until a LoadStoryData shows it: a cat and a speech bubble with its text.
+    static GameObject Story(Transform canvas)
+    {
+        StoryPopUpAnim story = Add<StoryPopUpAnim>("Story", canvas, false);
+        story.speechBubble = WithText("SpeechBubble", story.transform).transform;
+        story.speechBubble.localScale = Vector3.zero;
+        story.maxY = 0; story.minY = -600; story.temporaryY = -100; story.popUptime = 1;
+        Fill(story).cat.position = new Vector3(0, -600, 0);
+        return story.gameObject;
+    }
+
     static void Splash()
     {
         Add<Camera>("Main Camera").tag = "MainCamera";
@@ -168,11 +180,15 @@ public static class Scenes
         Transform canvas = Canvas();
         Add<LobbyController>("Lobby", canvas);
         ProfileUI profile = Add<ProfileUI>("Profile", canvas);
-        profile.storyUi = WithText("StoryUi", profile.transform, false);
+        profile.storyUi = Story(canvas);
         Fill(profile);
         Add<TutorialBingoBall>("TutorialBall", Fill(Add<TutorialPopUpController>("Tutorial", canvas), "tutorialPopUp").tutorialPopUp.transform);
 
         LeaderboardPlayer row = Fill(Add<LeaderboardPlayer>("LeaderboardRow"), "RoundDetailsView", "r1compleImage", "r2compleImage", "r3compleImage");
+        foreach (Component c in new Component[] { row.rankText, row.levelText, row.nameText, row.totalScoreText, row.r1compleImage, row.r2compleImage, row.r3compleImage, row.cardPlayedText })
+            c.transform.SetParent(row.defaultView.transform, false);
+        foreach (Text t in new[] { row.r1scoreText, row.r2scoreText, row.r3scoreText, row.nCardPlayedinDetailed })
+            t.transform.SetParent(row.RoundDetailsView.transform, false);
         LeaderboardController leaderboard = Add<LeaderboardController>("Leaderboard", canvas, false);
         leaderboard.leaderboardPlayerPrefab = Engine.Asset(row.gameObject);
         Fill(leaderboard);
@@ -180,13 +196,8 @@ public static class Scenes
         Add<FBManager>("Facebook", canvas);
         Shop(canvas);
 
-        StoryPopUpAnim story = Add<StoryPopUpAnim>("Story", canvas);
-        story.speechBubble = WithText("SpeechBubble", story.transform).transform;
-        story.speechBubble.localScale = Vector3.zero;
-        story.maxY = 0; story.minY = -600; story.temporaryY = -100; story.popUptime = 1;
-        Fill(story).cat.position = new Vector3(0, -600, 0);
         LoadingGuiManager loading = Add<LoadingGuiManager>("LoadingGui", canvas);
-        loading.storyUi = WithText("StoryUi", loading.transform, false);
+        loading.storyUi = profile.storyUi;
         Fill(loading);
 
         // The buttons' entrance: one by one, then the second group at once.
@@ -217,9 +228,14 @@ public static class Scenes
         Add<Image>("RoomImage", room.transform);
         rooms.roomPrefab = Engine.Asset(room);
         rooms.roomParent = rooms.transform;
-        Fill(Add<TournamentSelection>("Tournament", canvas), "tournamentPanel", "leaderboard");
-        Fill(Add<ProfileUI>("Profile", canvas));
-        Fill(Add<tutScript4levelSelectionScreen>("LevelTutorial", canvas));
+        tutScript4levelSelectionScreen tutorial = Fill(Add<tutScript4levelSelectionScreen>("LevelTutorial", canvas));
+        TournamentSelection tournament = Add<TournamentSelection>("Tournament", canvas);
+        tournament.leftArrow = tutorial.leftArrow.gameObject;
+        tournament.rightArrow = tutorial.rightArrow.gameObject;
+        Fill(tournament, "tournamentPanel", "leaderboard");
+        ProfileUI profile = Add<ProfileUI>("Profile", canvas);
+        profile.storyUi = Story(canvas);
+        Fill(profile);
         Fill(Add<LevelSelectionAnimation>("PlayAnimation", canvas));
     }
 
@@ -246,16 +262,16 @@ public static class Scenes
         Fill(powerups, "noPowerPanel", "pwrUpPanel");
         foreach (Component bar in new Component[] { powerups.fullPowerUpEffect.transform, powerups.barPartInit, powerups.barPartMid, powerups.barPartMid2, powerups.barPartEnd })
             if (bar.GetComponent<Animator>() == null) bar.gameObject.AddComponent<Animator>();
-        Fill(Add<PowerUpBar>("PowerUpBar", canvas));
-        Add<IndicatorManger>("PowerUpIndicator", canvas);
+        Fill(Add<PowerUpBar>("PowerUpBar", canvas), "whiteImage", "effectImage");
+        Add<IndicatorManger>("PowerUpIndicator", canvas).transform.localPosition = new Vector3(-200, 500, 0);
 
         GameController game = Add<GameController>("GameController", canvas);
         game.showNumber = Go("showNumber", game.transform);
-        game.numberParentPanel = Go("Numbers", game.transform);
+        game.numberParentPanel = Go("Numbers", game.showNumber.transform);
         ((RectTransform)game.numberParentPanel.transform).sizeDelta = new Vector2(500, 1500);
         game.numberPrefab = Engine.Asset(Add<Image>("Number").gameObject);
         Add<Text>("Text", game.numberPrefab.transform);
-        Fill(game);
+        Fill(game).card3n4.transform.position = new Vector3(10000, 0, 0);
 
         BallMovementManager balls = powerups.gameObject.AddComponent<BallMovementManager>();
         balls.iappanel = shop;
@@ -312,7 +328,7 @@ public static class Scenes
         summary.collectionInstance.collectionItems = Enumerable.Range(1, collectionPopUpScript.itemsInARoom).Select(n => Go("Item" + n, summary.collectionScreen.transform)).ToArray();
         summary.iappanel = Shop(canvas);
         summary.ps = Add<CFX_Demo_New>("CFX_Demo");
-        summary.storyUi = WithText("StoryUi", summary.transform, false);
+        summary.storyUi = Story(canvas);
         summary.rewordScreen = Go("rewordScreen", summary.transform);
         Transform rewards = Go("Rewards", summary.rewordScreen.transform).transform;
         foreach (string name in new[] { "xpsPanel", "coinsPanel", "bingoTicketPanel", "key", "bingoPanel", "daubsPanel", "level", "noToBingoText" })

@@ -192,7 +192,7 @@ public class BallMovementManager : MonoBehaviour {
 			if (allNumberText == number) {
 
 				GameController.allNumbers[i].GetComponent<Image>().color = bingoColor;
-				Text tt = GameController.allNumbers[i].GetComponentsInChildren<Text> () [0];
+				Text tt = GameController.allNumbers[i].GetComponentsInChildren<Text> (true) [0];
 				tt.color = Color.black;
 				break;
 			}

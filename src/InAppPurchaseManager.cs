@@ -782,6 +782,7 @@ public class InAppPurchaseManager : MonoBehaviour
 
     public void PurchaseGems(int amount)
     {
+        FBCanvasPay.BuyGems((FBCanvasPay.GemPackage)amount);
     }
 
 }

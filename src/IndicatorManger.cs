@@ -8,6 +8,11 @@ public class IndicatorManger : MonoBehaviour
     Sequence indicatorSeq;
     Sequence sq;
 
+    void Awake()
+    {
+        startPos = transform.localPosition;
+    }
+
     void OnEnable()
     {
         IndicatorSeq();

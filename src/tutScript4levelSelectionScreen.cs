@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Tutorial hints for level selection; the play hint starts hidden, and clicking a level hides the
-/// level hints and the arrows.
+/// Tutorial hints for level selection; the play hint starts hidden, clicking a level hides the
+/// level hints and the arrows and shows the play hint, and clicking play hides it.
 /// </summary>
 public class tutScript4levelSelectionScreen : MonoBehaviour
 {
@@ -32,10 +32,12 @@ public class tutScript4levelSelectionScreen : MonoBehaviour
     public void OnClickLevelSelection()
     {
         ShowLevelSelectionActions(false);
+        ShowPlayActions(true);
     }
 
     public void OnClickPlayBtn()
     {
+        ShowPlayActions(false);
     }
 
     void ShowPlayActions(bool isShow)

@@ -36,7 +36,9 @@ namespace DG.Tweening
             }
             return true;
         }
-        internal virtual void Restart() { if (loopType == LoopType.Incremental) Begin(); }
+        internal virtual void Restart() { if (loopType == LoopType.Incremental) Increment(); }
+        /// <summary>An incremental loop: the next loop starts where this one ended, with the same change.</summary>
+        internal abstract void Increment();
     }
 
     public sealed class Tweener : Tween
@@ -45,7 +47,7 @@ namespace DG.Tweening
         readonly Func<Vector3> get;
         readonly Action<Vector3> set;
         readonly Func<Vector3, float, Vector3> at;
-        Vector3 start;
+        Vector3 start, shift;
 
         internal Tweener(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, float, Vector3> at)
         {
@@ -56,8 +58,9 @@ namespace DG.Tweening
         internal override void Begin() { start = get(); }
         internal override void Apply(float elapsedTime)
         {
-            if (target) set(at(start, duration <= 0 ? 1 : elapsedTime / duration));
+            if (target) set(at(start, duration <= 0 ? 1 : elapsedTime / duration) + shift);
         }
+        internal override void Increment() { shift += at(start, 1) - start; }
     }
 
     public sealed class Sequence : Tween
@@ -85,11 +88,8 @@ namespace DG.Tweening
         }
 
         internal override void Begin() { }
-        internal override void Restart()
-        {
-            fired.Clear();
-            if (loopType == LoopType.Incremental) foreach (var i in items) if (i.Item2 != null) i.Item2.begun = false;
-        }
+        internal override void Restart() { fired.Clear(); base.Restart(); }
+        internal override void Increment() { foreach (var i in items) i.Item2?.Increment(); }
         internal override void Apply(float elapsedTime)
         {
             foreach (var item in items)

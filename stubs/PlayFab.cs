@@ -1,9 +1,12 @@
 // Stand-in for PlayFab's client API (PlayFab, PlayFab.ClientModels), the game's server and sign-in:
-// not the service, a plain stand-in answering at once from an in-memory store of accounts, each
-// with its user data, virtual currencies, statistics and display name. Each call is logged.
+// not the service, a plain stand-in answering at once from a store of accounts kept in PlayFab.json
+// in the working directory (as PlayerPrefs are), each with its user data, virtual currencies,
+// statistics and display name. Each call is logged.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using PlayFab.ClientModels;
 using UnityEngine;
 
@@ -30,12 +33,17 @@ namespace PlayFab
         class Account
         {
             public string PlayFabId, DisplayName;
-            public readonly Dictionary<string, string> Data = new Dictionary<string, string>();
-            public readonly Dictionary<string, int> Currency = new Dictionary<string, int>();
-            public readonly Dictionary<string, int> Statistics = new Dictionary<string, int>();
+            public Dictionary<string, string> Data = new Dictionary<string, string>();
+            public Dictionary<string, int> Currency = new Dictionary<string, int>();
+            public Dictionary<string, int> Statistics = new Dictionary<string, int>();
         }
-        static readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        const string FilePath = "PlayFab.json";
+        static readonly JsonSerializerOptions json = new JsonSerializerOptions { IncludeFields = true };
+        static Dictionary<string, Account> accounts = new Dictionary<string, Account>();
         static Account current;
+
+        // Each sign-in reads the store; each change writes it.
+        static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(accounts, json)); }
 
         public static bool IsClientLoggedIn() { return current != null; }
         public static void ForgetAllCredentials() { current = null; }
@@ -52,6 +60,7 @@ namespace PlayFab
         {
             Debug.Log("PlayFab: LoginWithCustomID " + request.CustomId);
             PlayFabError error = null;
+            accounts = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, Account>>(File.ReadAllText(FilePath), json) : new Dictionary<string, Account>();
             if (string.IsNullOrEmpty(PlayFabSettings.TitleId))
                 error = new PlayFabError { Error = PlayFabErrorCode.InvalidParams, ErrorMessage = "PlayFabSettings.TitleId is not set" };
             string key = PlayFabSettings.TitleId + "/" + request.CustomId;
@@ -64,6 +73,7 @@ namespace PlayFab
             {
                 current = new Account { PlayFabId = (0x5A0000 + accounts.Count).ToString("X8") };
                 accounts[key] = current;
+                Save();
             }
             resultCallback?.Invoke(new LoginResult { PlayFabId = current.PlayFabId, NewlyCreated = created });
         }
@@ -74,6 +84,7 @@ namespace PlayFab
             foreach (var pair in request.Data)
                 if (pair.Value == null) current.Data.Remove(pair.Key);
                 else current.Data[pair.Key] = pair.Value;
+            Save();
             resultCallback?.Invoke(new UpdateUserDataResult());
         }
 
@@ -93,6 +104,7 @@ namespace PlayFab
             if (!Check("AddUserVirtualCurrency " + request.VirtualCurrency + " " + request.Amount, errorCallback)) return;
             current.Currency.TryGetValue(request.VirtualCurrency, out int balance);
             current.Currency[request.VirtualCurrency] = balance + request.Amount;
+            Save();
             resultCallback?.Invoke(new ModifyUserVirtualCurrencyResult());
         }
 
@@ -100,6 +112,7 @@ namespace PlayFab
         {
             if (!Check("UpdatePlayerStatistics " + string.Join(",", request.Statistics.Select(s => s.StatisticName + "=" + s.Value)), errorCallback)) return;
             foreach (StatisticUpdate s in request.Statistics) current.Statistics[s.StatisticName] = s.Value;
+            Save();
             resultCallback?.Invoke(new UpdatePlayerStatisticsResult());
         }
 
@@ -107,6 +120,7 @@ namespace PlayFab
         {
             if (!Check("UpdateUserTitleDisplayName " + request.DisplayName, errorCallback)) return;
             current.DisplayName = request.DisplayName;
+            Save();
             resultCallback?.Invoke(new UpdateUserTitleDisplayNameResult());
         }
     }

@@ -108,14 +108,14 @@ public class EffectTests
     {
         Game.Round(1);
         Transform indicator = Game.Find("PowerUpIndicator").transform;
-        float furthest = 0;
+        float furthest = -200;
         for (int frame = 0; frame < 50; frame++) { Host.Wait(Host.FrameTime); furthest = System.Math.Max(furthest, indicator.localPosition.x); }
-        Assert.InRange(furthest, 58, 60);
+        Assert.InRange(furthest, -142, -140);
         Game.Send("PowerUpBar", "CheckImgePlaced");
         Assert.True(Game.Find("whiteImage").activeSelf);
         Host.Wait(2.6f);
         Assert.False(Game.Find("whiteImage").activeSelf);
-        Assert.InRange(indicator.localPosition.x, 0, 60);
+        Assert.InRange(indicator.localPosition.x, -200, -140);
         Game.Send("GameController", "LoadScene", "cardSelection");
         Host.Wait(0.5f);
         Assert.Equal(2, Game.Find("cardPanel").transform.childCount);

@@ -35,7 +35,7 @@ public class MenuTests
         Assert.False(Game.Find("Leaderboard").activeSelf);
 
         Game.Send("Profile", "LoadStoryData");
-        GameObject story = Game.Find("StoryUi");
+        GameObject story = Game.Find("Story");
         Assert.Equal("You are now seeing our story.", story.GetComponentInChildren<Text>().text);
         Host.Wait(1.5f);
         Assert.StartsWith("More room you unlock", story.GetComponentInChildren<Text>().text);
@@ -54,7 +54,7 @@ public class MenuTests
         Assert.Equal("San Francisco", Game.Find<Image>("BG").sprite.name);
         Game.Send("LoadingGui", "LoadStoryData", "0");
         Host.Wait(1.6f);
-        Assert.StartsWith("Remember to use the PowerUp", Game.Find("LoadingGui").GetComponentInChildren<Text>().text);
+        Assert.StartsWith("Remember to use the PowerUp", Game.Find("Story").GetComponentInChildren<Text>().text);
     }
 
     [Fact]
@@ -80,10 +80,16 @@ public class MenuTests
     }
 
     [Fact]
-    public void TournamentModeInLevelAndCardSelection()
+    public void TheLevelTutorialAndTournamentModeInLevelAndCardSelection()
     {
         Game.Start();
         Game.Send("Lobby", "LoadScene", "levelSelectionScene");
+        Assert.False(Game.Find("playBtnIndicationArrow").activeSelf);
+        Game.Send("LevelTutorial", "OnClickLevelSelection");
+        Assert.False(Game.Find("levelBtnIndicationArrow").activeSelf);
+        Assert.True(Game.Find("playBtnIndicationArrow").activeSelf);
+        Game.Send("LevelTutorial", "OnClickPlayBtn");
+        Assert.False(Game.Find("playBtnIndicationArrow").activeSelf);
         Game.Tap("tournamentBtn");
         Assert.True(TournamentSelection.isTournament);
         Assert.False(Game.Find("leftArrow").activeSelf);
@@ -116,5 +122,8 @@ public class MenuTests
         Game.Send("Facebook", "FBInviteSimple");
         Assert.Contains("Facebook share: https://share-server.example/sharing/share.php", Game.Log);
         Assert.Equal(2, Game.Log.Count(l => l == "Facebook app request: Play Bingo Dauber with me!: Bingo Dauber is Awesome! Check it out."));
+        Game.Send("Shop", "PurchaseGems", "140");
+        Assert.Contains("Facebook pay: https://payments-server.example/payments/140Gems.php not paid", Game.Log);
+        Assert.Equal(50, MasterDataSaver.nGems);
     }
 }

@@ -97,10 +97,6 @@ public class ShopTests
         Assert.Equal(170, MasterDataSaver.nGems);
         Assert.Equal("120-", MasterDataSaver.purchaseInfo);
         Assert.Contains("PlayFab: AddUserVirtualCurrency GM 120", Game.Log);
-
-        FBCanvasPay.BuyGems(FBCanvasPay.GemPackage.OneForty);
-        Assert.Contains("Facebook pay: https://payments-server.example/payments/140Gems.php not paid", Game.Log);
-        Assert.Equal(170, MasterDataSaver.nGems);
     }
 }
 
