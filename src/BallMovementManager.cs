@@ -432,6 +432,7 @@ public class BallMovementManager : MonoBehaviour {
 			// stay in step with the slot markers.
 			if (awake1 >= 0.9f) {
 				isMoveLerping = false;
+				Destroy (ballMoveList[0]);
 				ballMoveList.RemoveAt (0);
 				ballMoveList.Add (ball);
 			}

@@ -69,7 +69,7 @@ public class ButtonAnimation
                 objectToAnim.localPosition -= new Vector3(0.0f, displacement, 0);
                 sq = DOTween.Sequence();
                 sq.Append(objectToAnim.DOLocalMoveY(yos, duration));
-                sq.Append(objectToAnim.DOPunchPosition(new Vector3(25, 0.0f, 1f), duration + 0.1f + globalduration, 3, 0.5f));
+                sq.Append(objectToAnim.DOPunchPosition(new Vector3(0.0f, 25, 1f), duration + 0.1f + globalduration, 3, 0.5f));
                 break;
             case states.HorizontalMove:
                 var xost = objectToAnim.localPosition.x;
@@ -91,7 +91,7 @@ public class ButtonAnimation
                 break;
             case states.Rotate360:
                 sq = DOTween.Sequence();
-                sq.Append(objectToAnim.DOLocalRotate(new Vector3(0,0,360), duration));
+                sq.Append(objectToAnim.DOLocalRotate(new Vector3(0,0,360), duration, RotateMode.FastBeyond360));
                 // Incremental loops add 360 degrees each cycle, so the spin continues instead of
                 // snapping back.
                 sq.SetLoops(-1,LoopType.Incremental);

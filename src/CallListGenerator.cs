@@ -57,9 +57,8 @@ public class CallListGenerator : MonoBehaviour {
 			int value;
 			for (int i = 0; i < n; i++)
 			{
-				// Random.Range with ints excludes the upper bound, so element i is always swapped
-				// with an earlier index and i = 0 swaps with itself.
-				rnd = Random.Range(0, i);
+				// Random.Range with ints excludes the upper bound, so i + 1 lets element i stay.
+				rnd = Random.Range(0, i + 1);
 				value = list[i];
 				list[i] = list[rnd];
 				list[rnd] = value;

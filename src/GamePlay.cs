@@ -171,13 +171,9 @@ public class GamePlay : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// The alpha is always set to fully opaque, whatever the amount passed in, so callers' amounts
-    /// such as .17 and 1.7 have the same effect.
-    /// </summary>
     public void ManageTransperancy(Image img, float amount) {
         Color currentColor = img.color;
-        currentColor.a = 1f;
+        currentColor.a = amount;
         img.color = currentColor;
     }
 

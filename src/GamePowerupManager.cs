@@ -40,6 +40,8 @@ public class GamePowerupManager : MonoBehaviour
 
     private List<PowerUp> powerupsList = new List<PowerUp>();
     private bool isActivePowerupBar = false;
+    // True while CompletePowerBar fills the bar, so a second instant fill is not charged.
+    private bool isInstantFilling = false;
     /// <summary>
     /// The bar fills in 4 steps, one per qualifying tap. The fourth tap makes the powerup
     /// consumable.
@@ -153,7 +155,7 @@ public class GamePowerupManager : MonoBehaviour
     {
         bool isValid = false;
 
-        if (!isActivePowerupBar)
+        if (!isActivePowerupBar && !isInstantFilling)
         {
             if (!isCooling)
             {
@@ -184,6 +186,7 @@ public class GamePowerupManager : MonoBehaviour
                     AudioSource.PlayClipAtPoint(acInstantPowerup, Camera.main.transform.position);
             }
 
+            isInstantFilling = true;
             StartCoroutine(CompletePowerBar(powerupCompletion));
             SummaryManager.nInstantPowerUsed++;
         }
@@ -198,6 +201,7 @@ public class GamePowerupManager : MonoBehaviour
             IncreasePowerupBarCompletion();
             yield return new WaitForSeconds(0.1f);
         }
+        isInstantFilling = false;
     }
 
 

@@ -257,9 +257,12 @@ public class MasterDataSaver : MonoBehaviour
 				(UpdateUserTitleDisplayNameResult result) =>
 				{
 					Debug.Log("User DisplayName updated.");
+					if (callback != null)
+						callback (result);
 				},
 				(PlayFabError error) =>
 				{
+					Debug.Log("DisplayName update problem." + error);
 				}
 			);
 		}
@@ -380,6 +383,7 @@ public class MasterDataSaver : MonoBehaviour
 				{"collBerlin", collBerlin},
 				{"collGreece", collGreece},
 				{"collChina", collChina},
+				{"collUSA", collUSA},
 				{"collVegas", collVegas},
 			
 			}
@@ -411,6 +415,8 @@ public class MasterDataSaver : MonoBehaviour
 				{"collChristmas", collChristmas},
 				{"collTheBeach", collSeaside},
 				{"collForest", collWoodland},
+				// doubleXp is sent here: the first two requests already hold ten keys, a request's most.
+				{"doubleXp", doubleXp.ToString()},
 
 			}
 		};
@@ -438,6 +444,11 @@ public class MasterDataSaver : MonoBehaviour
 				{"collSantasStockings", collSantasStockings},
 				{"collSurreal", collSurreal},
 				{"collBeachHoliday", collBeachHoliday},
+				{"collCandyland", collCandyland},
+				{"collTheJungle", collTheJungle},
+				{"collSugarCoated", collSugarCoated},
+				{"collAmusementPark", collAmusementPark},
+				{"collWizardsDen", collWizardsDen},
 
 			}
 		};
@@ -463,7 +474,7 @@ public class MasterDataSaver : MonoBehaviour
 	{
 		// noOfDataSetUploaded used, or will not have any action
 		noOfDataSetUploaded++;
-		if (noOfDataSetUploaded >= 3) 
+		if (noOfDataSetUploaded >= 5) 
 		{
 			noOfDataSetUploaded = 0; // reset
 
@@ -594,6 +605,11 @@ public class MasterDataSaver : MonoBehaviour
 						case ("treasureChest"):
 							{
 								treasureChest = int.Parse(item.Value.Value);
+								break;
+							}
+						case ("doubleXp"):
+							{
+								doubleXp = int.Parse(item.Value.Value);
 								break;
 							}
 						case ("bonusConsumeDateTimeAsStr"):
@@ -797,10 +813,21 @@ public class MasterDataSaver : MonoBehaviour
 								collWizardsDen = item.Value.Value;
 								break;
 							}
+						case ("spRoomPro"):
+							{
+								spRoomPro = item.Value.Value;
+								break;
+							}
+						case ("clRoomPro"):
+							{
+								clRoomPro = item.Value.Value;
+								break;
+							}
 						default:
 							break;
 						}
 					}
+					SetRoomProgress ();
 
 					Debug.Log ("----player data loaded from PlayFab");
 					print ("        level  " + level);
@@ -897,6 +924,11 @@ public class MasterDataSaver : MonoBehaviour
 		PlayerPrefs.SetString("collSantasStockings", collSantasStockings);
 		PlayerPrefs.SetString("collSurreal", collSurreal);
 		PlayerPrefs.SetString("collBeachHoliday", collBeachHoliday);
+		PlayerPrefs.SetString("collCandyland", collCandyland);
+		PlayerPrefs.SetString("collTheJungle", collTheJungle);
+		PlayerPrefs.SetString("collSugarCoated", collSugarCoated);
+		PlayerPrefs.SetString("collAmusementPark", collAmusementPark);
+		PlayerPrefs.SetString("collWizardsDen", collWizardsDen);
 
 		UpdateRoomProgress ();
 		PlayerPrefs.SetString("spRoomPro", spRoomPro);
@@ -1124,6 +1156,26 @@ public class MasterDataSaver : MonoBehaviour
 		
 		if (PlayerPrefs.HasKey ("collBeachHoliday")) {
 			collBeachHoliday = PlayerPrefs.GetString("collBeachHoliday");
+		}
+
+		if (PlayerPrefs.HasKey ("collCandyland")) {
+			collCandyland = PlayerPrefs.GetString("collCandyland");
+		}
+
+		if (PlayerPrefs.HasKey ("collTheJungle")) {
+			collTheJungle = PlayerPrefs.GetString("collTheJungle");
+		}
+
+		if (PlayerPrefs.HasKey ("collSugarCoated")) {
+			collSugarCoated = PlayerPrefs.GetString("collSugarCoated");
+		}
+
+		if (PlayerPrefs.HasKey ("collAmusementPark")) {
+			collAmusementPark = PlayerPrefs.GetString("collAmusementPark");
+		}
+
+		if (PlayerPrefs.HasKey ("collWizardsDen")) {
+			collWizardsDen = PlayerPrefs.GetString("collWizardsDen");
 		}
 
 		if (PlayerPrefs.HasKey ("spRoomPro")) {

@@ -34,8 +34,7 @@ public class Movement : MonoBehaviour
         if (isOk)
             transform.position = Vector3.Lerp(transform.position, lastGo.transform.position, t);
 
-        // This checks the two endpoint objects' distance, not this object's position.
-        if(Vector3.Distance(lastGo.transform.position, startGo.transform.position) < 0.1f)
+        if(Vector3.Distance(lastGo.transform.position, transform.position) < 0.1f)
         {
             this.enabled = false;
         }    

@@ -132,7 +132,7 @@ public class NumberGenerator : MonoBehaviour {
 				{
 					// Shuffles each column in place so the matched numbers do not always sit in
 					// its top cells.
-					rnd = UnityEngine.Random.Range(0, y);
+					rnd = UnityEngine.Random.Range(0, y + 1);
 					value = onBoardList [x,y];
 					onBoardList [x,y] = onBoardList[x,rnd];
 					onBoardList[x,rnd] = value;
@@ -197,7 +197,7 @@ public class NumberGenerator : MonoBehaviour {
 			int value;
 			for (int i = 0; i < n; i++)
 			{
-				rnd = UnityEngine.Random.Range(0, i);
+				rnd = UnityEngine.Random.Range(0, i + 1);
 				value = list[i];
 				list[i] = list[rnd];
 				list[rnd] = value;

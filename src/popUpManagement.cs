@@ -35,8 +35,7 @@ public class popUpManagement : MonoBehaviour
 
 	public void hideThePanel()
 	{
-        // A missing close clip borrows the shared clip only so the check below passes; the shared
-        // clip is what plays.
+        // A missing close clip borrows the shared clip, so a panel without one still sounds.
         if(closeSoundClip == null && popupActiveAudio != null)
         {
             closeSoundClip = popupActiveAudio;
@@ -44,7 +43,7 @@ public class popUpManagement : MonoBehaviour
 
         if (gameAudioMangement.playSoundEffects && closeSoundClip != null) 
 		{
-            AudioSource.PlayClipAtPoint(popupActiveAudio, Camera.main.transform.position);
+            AudioSource.PlayClipAtPoint(closeSoundClip, Camera.main.transform.position);
 		}	
         
 		// The "off" trigger runs before deactivation, and the 0.5 s wait in Wait lets that
@@ -69,8 +68,7 @@ public class popUpManagement : MonoBehaviour
 	{
 		 
 
-        // As in hideThePanel, a missing open clip borrows the shared clip so the sound check
-        // passes.
+        // As in hideThePanel, a missing open clip borrows the shared clip.
         if(openPopUpSoundClip == null && popupActiveAudio != null)
         {
             openPopUpSoundClip = popupActiveAudio;
@@ -78,7 +76,7 @@ public class popUpManagement : MonoBehaviour
         }
 
         if (gameAudioMangement.playSoundEffects && openPopUpSoundClip != null) {
-            AudioSource.PlayClipAtPoint(popupActiveAudio, Camera.main.transform.position);
+            AudioSource.PlayClipAtPoint(openPopUpSoundClip, Camera.main.transform.position);
 		}	
 
 		popUpPanel.SetActive(true);

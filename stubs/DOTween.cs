@@ -9,6 +9,8 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public enum LoopType { Restart, Incremental }
+    /// <summary>Fast takes the shortest way to the end angle, so 360 is no turn; FastBeyond360 turns the whole way.</summary>
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public abstract class Tween
     {
@@ -187,9 +189,11 @@ namespace DG.Tweening
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration) { return LocalMove(t, duration, s => new Vector3(s.x, endValue, s.z)); }
         public static Tweener DOMoveX(this Transform t, float endValue, float duration) { return Move(t, duration, s => new Vector3(endValue, s.y, s.z)); }
         public static Tweener DOMoveY(this Transform t, float endValue, float duration) { return Move(t, duration, s => new Vector3(s.x, endValue, s.z)); }
-        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration)
+        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return new Tweener(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v, (s, k) => Vector3.LerpUnclamped(s, endValue, k));
+            Func<float, float, float> end = (s, e) => mode == RotateMode.Fast ? s + (((e - s) % 360 + 540) % 360 - 180) : e;
+            return new Tweener(t, duration, () => t.localEulerAngles, v => t.localEulerAngles = v,
+                (s, k) => Vector3.LerpUnclamped(s, new Vector3(end(s.x, endValue.x), end(s.y, endValue.y), end(s.z, endValue.z)), k));
         }
 
         public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)

@@ -11,9 +11,11 @@ public class DataTests
         MasterDataSaver.nGems = 77;
         MasterDataSaver.daubs = 12;
         MasterDataSaver.collParis = "1-2";
+        MasterDataSaver.collCandyland = "4";
         ScrollSystem4LevelUnlock.clRoomProgressList[2] = 5;
         MasterDataSaver.saveDataToPlayerPref();
         MasterDataSaver.resetAllDataToDefaultValue();
+        MasterDataSaver.collCandyland = string.Empty;
         ScrollSystem4LevelUnlock.clRoomProgressList[2] = 0;
         PlayFabSettings.TitleId = "NEWTITLE";
         Game.Boot();
@@ -21,6 +23,8 @@ public class DataTests
         Assert.Equal(77, MasterDataSaver.nGems);
         Assert.Equal(12, MasterDataSaver.daubs);
         Assert.Equal("1-2", MasterDataSaver.collParis);
+        Assert.Equal("4", MasterDataSaver.collCandyland);
+        MasterDataSaver.collCandyland = string.Empty;
         Assert.Equal(5, ScrollSystem4LevelUnlock.clRoomProgressList[2]);
         Assert.StartsWith("0-0-5-0", PlayerPrefs.GetString("clRoomPro"));
         ScrollSystem4LevelUnlock.clRoomProgressList[2] = 0;
@@ -31,15 +35,26 @@ public class DataTests
     {
         Game.Start();
         MasterDataSaver.nGems = 88;
+        MasterDataSaver.doubleXp = 4;
         MasterDataSaver.collRome = "3";
-        MasterDataSaver.SaveUserDataToPlayFab();
+        MasterDataSaver.collUSA = MasterDataSaver.collWizardsDen = "2";
+        ScrollSystem4LevelUnlock.spRoomProgressList[1] = 6;
+        MasterDataSaver.saveDataToPlayerPref();
         MasterDataSaver.resetAllDataToDefaultValue();
+        MasterDataSaver.collUSA = MasterDataSaver.collWizardsDen = MasterDataSaver.spRoomPro = MasterDataSaver.clRoomPro = string.Empty;
+        ScrollSystem4LevelUnlock.spRoomProgressList[1] = 0;
         PlayerPrefs.DeleteAll();
         Game.Boot();
         Assert.Contains("(existing account)", Game.Log);
         Assert.Equal("Lobby", Game.Scene);
         Assert.Equal(88, MasterDataSaver.nGems);
         Assert.Equal("3", MasterDataSaver.collRome);
+        Assert.Equal(4, MasterDataSaver.doubleXp);
+        Assert.Equal("2", MasterDataSaver.collUSA);
+        Assert.Equal("2", MasterDataSaver.collWizardsDen);
+        Assert.Equal(6, ScrollSystem4LevelUnlock.spRoomProgressList[1]);
+        ScrollSystem4LevelUnlock.spRoomProgressList[1] = 0;
+        MasterDataSaver.collUSA = MasterDataSaver.collWizardsDen = string.Empty;
     }
 
     [Fact]

@@ -17,8 +17,12 @@ public class EffectTests
         Assert.All(first, t => Assert.Equal(Vector3.one, new Vector3(t.localScale.x, t.localScale.y, 1)));
         Assert.All(first, t => Assert.Equal(Vector3.zero, t.localPosition));
         Transform moved = second.objectsToAnimate.First(a => a.StateName == ButtonAnimation.states.Move).objectToAnim;
+        Transform spun = second.objectsToAnimate.First(a => a.StateName == ButtonAnimation.states.Rotate360).objectToAnim;
         Host.Wait(0.4f);
         Assert.Equal(Vector3.zero, moved.localPosition);
+        float turned = spun.localEulerAngles.z;
+        Host.Wait(0.1f);
+        Assert.Equal(120, spun.localEulerAngles.z - turned, 0);
         Game.NoErrors();
     }
 

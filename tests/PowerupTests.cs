@@ -57,6 +57,7 @@ public class PowerupTests
     {
         Game.Round(1, 1, () => Stock(0, 0, 0, 0, 3));
         Game.Send("GameManager", "InstantPowerupCompletion");
+        Game.Send("GameManager", "InstantPowerupCompletion");
         Host.Wait(0.5f);
         Assert.Equal(48, MasterDataSaver.nGems);
         Assert.Contains("PlayFab: AddUserVirtualCurrency IP 2", Game.Log);

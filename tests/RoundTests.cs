@@ -158,9 +158,7 @@ public class RoundTests
     [Fact]
     public void AutoDaubDaubsTheLastCardsAndTheBingoFinderCallsTheBingo()
     {
-        AutoDaubManager.toAutoDaub = 1;
-        Game.Round(2);
-        AutoDaubManager.toAutoDaub = 1;
+        Game.Round(2, 1, () => AutoDaubManager.toAutoDaub = 1);
         Host.Wait(9);
         foreach (int i in new[] { 1, 2 })
         {
