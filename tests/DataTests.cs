@@ -24,10 +24,10 @@ public class DataTests
         Assert.Equal(12, MasterDataSaver.daubs);
         Assert.Equal("1-2", MasterDataSaver.collParis);
         Assert.Equal("4", MasterDataSaver.collCandyland);
-        MasterDataSaver.collCandyland = string.Empty;
         Assert.Equal(5, ScrollSystem4LevelUnlock.clRoomProgressList[2]);
         Assert.StartsWith("0-0-5-0", PlayerPrefs.GetString("clRoomPro"));
         ScrollSystem4LevelUnlock.clRoomProgressList[2] = 0;
+        MasterDataSaver.collCandyland = string.Empty;
     }
 
     [Fact]
